@@ -43,6 +43,7 @@ public class TutorialPanelTrigger : MonoBehaviour
             PanelToChange.animation["TutorialPanel"].speed = -1 * Mathf.Abs(PanelToChange.animation["TutorialPanel"].speed);
             PanelToChange.animation["TutorialPanel"].time = PanelToChange.animation["TutorialPanel"].length;
             PanelToChange.animation.Play("TutorialPanel");
+            StartCoroutine(DisablePanel());
         }
     }
 
