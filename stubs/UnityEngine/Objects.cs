@@ -12,12 +12,11 @@ namespace UnityEngine
 	{
 		public string name;
 
-		/// <summary>Takes a GameObject and its children out of the level.</summary>
+		/// <summary>Takes a GameObject out of the level.</summary>
 		public static void Destroy(Object obj)
 		{
-			if (obj is GameObject g && Engine.objects.Remove(g))
-				foreach (var child in g.transform.children.ToList())
-					Destroy(child.gameObject);
+			if (obj is GameObject g)
+				Engine.objects.Remove(g);
 		}
 	}
 
