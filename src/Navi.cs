@@ -171,7 +171,7 @@ public class Navi : MonoBehaviour {
 		}
 		else if (!endOfPath)
 		{
-			if (pathRepeat)
+			if (pathRepeat && waypoints.Length > 1)
 			{
 				positiveInc = false;
 				prevLogic();

@@ -15,7 +15,7 @@ public class NumberPad : MonoBehaviour {
 	void Update () 
 	{
 		// Runs every frame. The door goes as soon as the player holds a NumberCode, which is kept,
-		// or a Crowbar, which is used up.
+		// or a Crowbar, which is used up while there is a door.
 		GameObject g = GameObject.FindGameObjectWithTag("Player");
 		Player player = g.GetComponent<Player>();
 		
@@ -23,7 +23,7 @@ public class NumberPad : MonoBehaviour {
 		{
 			Destroy(Door);
 		}
-		else if (player.HasItem(Inventory.Items.Crowbar))
+		else if (Door != null && player.HasItem(Inventory.Items.Crowbar))
 		{
 			
 			Destroy(Door);

@@ -41,6 +41,12 @@ public class LevelTests
 		once.Run("wait 1");
 		Assert.True(once.navi.endOfPath);
 		Assert.Equal(stop, once.navi.transform.position.x);
+
+		var single = new Level();
+		single.navi.waypoints = single.navi.waypoints.Take(1).ToArray();
+		single.Run("wait 1");
+		Assert.True(single.navi.endOfPath);
+		Assert.Equal(24, single.navi.transform.position.x);
 	}
 
 	[Fact]
@@ -159,6 +165,9 @@ public class LevelTests
 		Run("look Crowbar", "click");
 		Assert.False(InLevel("Door"));
 		Assert.Empty(level.player.inventory);
+		level.player.GiveItem(Inventory.Items.Crowbar);
+		Run("wait 0");
+		Assert.True(level.player.HasItem(Inventory.Items.Crowbar));
 	}
 
 	[Fact]

@@ -11,13 +11,21 @@ namespace UnityEngine
 	public class Object
 	{
 		public string name;
+		bool destroyed;
 
-		/// <summary>Takes a GameObject out of the level.</summary>
+		/// <summary>Takes a GameObject out of the level; from then on it compares equal to null.</summary>
 		public static void Destroy(Object obj)
 		{
 			if (obj is GameObject g)
+			{
 				Engine.objects.Remove(g);
+				g.destroyed = true;
+			}
 		}
+
+#pragma warning disable CS0660, CS0661
+		public static bool operator ==(Object a, Object b) => a is null || a.destroyed ? b is null || b.destroyed : ReferenceEquals(a, b);
+		public static bool operator !=(Object a, Object b) => !(a == b);
 	}
 
 	public class GameObject : Object
