@@ -21,6 +21,8 @@ public class TutorialPanelTrigger : MonoBehaviour
     {
         if (other.tag == "Player")
         {
+            // A DisablePanel still pending from an earlier exit would hide the panel while the player is inside.
+            StopAllCoroutines();
             // The panel is activated first, since an inactive object cannot play its animation.
             PanelToChange.gameObject.SetActiveRecursively(true);
             // Abs undoes the negative speed left by a reverse exit. Time 0 makes the clip play

@@ -232,6 +232,8 @@ public class LevelTests
 		Run("goto TutorialTrigger", "press E");
 		Assert.True(panel.active);
 		Assert.Equal("Crate Maze Room v0.1", Application.loadedLevelName);
+		Run("goto 10 1 14", "goto TutorialTrigger", "wait 1");
+		Assert.True(panel.active);
 	}
 
 	[Fact]

@@ -9,7 +9,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<IEnumerator> coroutines = new List<IEnumerator>();
+		internal static readonly List<(MonoBehaviour owner, IEnumerator routine)> coroutines = new List<(MonoBehaviour, IEnumerator)>();
 		static HashSet<(Collider, Collider)> overlaps = new HashSet<(Collider, Collider)>();
 
 		/// <summary>Starts a new, empty level.</summary>
@@ -39,9 +39,9 @@ namespace UnityEngine
 				Begin(b);
 				b.Send("Update");
 			}
-			foreach (var routine in coroutines.ToList())
-				if (!(routine.Current is WaitForSeconds wait && Time.time < wait.until) && !routine.MoveNext())
-					coroutines.Remove(routine);
+			foreach (var c in coroutines.ToList())
+				if (!(c.routine.Current is WaitForSeconds wait && Time.time < wait.until) && !c.routine.MoveNext())
+					coroutines.Remove(c);
 			Input.Clear();
 		}
 

@@ -96,8 +96,11 @@ namespace UnityEngine
 		public void StartCoroutine(IEnumerator routine)
 		{
 			if (routine.MoveNext())
-				Engine.coroutines.Add(routine);
+				Engine.coroutines.Add((this, routine));
 		}
+
+		/// <summary>Stops the routines that this behaviour started.</summary>
+		public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
 
 		/// <summary>Calls the named method, private or not, when this behaviour has one.</summary>
 		internal void Send(string message, params object[] args) =>
