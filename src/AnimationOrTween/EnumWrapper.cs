@@ -21,8 +21,7 @@ namespace AnimationOrTween
 		/// <summary>
 		/// Uses the same -1 and 1 signs as Direction.
 		/// </summary>
-		DisableAfterReverse = -1
-			,
+		DisableAfterReverse = -1,
 		DoNotDisable = 0,
 		DisableAfterForward = 1,
 	}
