@@ -8,6 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+#pragma warning disable CS0660, CS0661
 	public class Object
 	{
 		public string name;
@@ -23,7 +24,6 @@ namespace UnityEngine
 			}
 		}
 
-#pragma warning disable CS0660, CS0661
 		public static bool operator ==(Object a, Object b) => a is null || a.destroyed ? b is null || b.destroyed : ReferenceEquals(a, b);
 		public static bool operator !=(Object a, Object b) => !(a == b);
 	}
